@@ -166,7 +166,7 @@ public void ifAlife()
         // Holding the value at -1 keeps it below zero, so this block runs again every frame.
         hitPoints = -1;
     }
-    if (hitPoints < 20)
+    else if (hitPoints < 20)
     {
         smoke.SetActive(true);      
     }

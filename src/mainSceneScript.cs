@@ -403,13 +403,16 @@ public class mainSceneScript : MonoBehaviour
 	}
 	public void getSpeed()
 	{
+		speedText.text = Mathf.Round(currentVhicle.GetComponent<Rigidbody>().velocity.magnitude).ToString();
 	}
 
 	public void PauseMenu()
 	{
+		pausedMenu.gameObject.SetActive(isPaused);
 	}
 
 	public void GetInput()
 	{
+		Acc = new Vector2(Input.acceleration.x, Input.acceleration.y);
 	}
 }
