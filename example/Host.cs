@@ -38,7 +38,7 @@ public class Host
 		string[] w = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		GameObject car = Engine.All<mainSceneScript>(false).Select(s => s.currentVhicle).FirstOrDefault();
 		if (w.Length == 0) return "";
-		if (car == null && "enter leave hit drive".Contains(w[0])) return "no race scene is loaded\n";
+		if (car == null && new[] { "enter", "leave", "hit", "drive" }.Contains(w[0])) return "no race scene is loaded\n";
 		switch (w[0])
 		{
 			case "screen": Screen.width = int.Parse(w[1]); Screen.height = int.Parse(w[2]); break;
