@@ -6,8 +6,8 @@ using UnityEngine;
 
 public static class Scenes
 {
-	/// <summary>Adds a level's objects to the loaded scene; false for a level this project has no scene for.</summary>
-	public static bool Build(string level)
+	/// <summary>Adds a level's objects to the loaded scene; none for a level this project has no scene for.</summary>
+	public static void Build(string level)
 	{
 		switch (level)
 		{
@@ -15,13 +15,13 @@ public static class Scenes
 				GameObject menu = Child(null, "mainMenu");
 				Placeholders(menu.AddComponent<mainMenuScript>()).loadingEffect = Child(null, "loadingEffect");
 				menu.AddComponent<interstitialAdScript>();
-				return true;
+				break;
 			case "modesMenu":
 				Placeholders(Child(null, "modesMenu").AddComponent<modesMenuScript>());
-				return true;
+				break;
 			case "championship":
 				Placeholders(Child(null, "championship").AddComponent<champMainScript>());
-				return true;
+				break;
 			case "landscape":
 				mainSceneScript main = Placeholders(Child(null, "mainSceneScriptPrefab").AddComponent<mainSceneScript>());
 				main.camera = Child(null, "camera");
@@ -32,9 +32,8 @@ public static class Scenes
 				main.skidmarks = new GameObject("skidmarks").AddComponent<Skidmarks>();
 				Child(null, "respFreeride", -50, 0, 0);
 				main.playerResps = new[] { null, Child(null, "resp1", 100, 1, 0), Child(null, "resp2", 200, 1, 0) };
-				return true;
+				break;
 		}
-		return false;
 	}
 
 	/// <summary>The prefab stored at a Resources path, or null where the game has none.</summary>

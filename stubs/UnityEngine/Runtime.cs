@@ -86,8 +86,8 @@ namespace UnityEngine
 	{
 		public const float Step = 0.02f;
 		public static readonly List<GameObject> roots = new List<GameObject>();
-		/// <summary>Adds a level's objects to roots; false for a level that has no scene.</summary>
-		public static Func<string, bool> build;
+		/// <summary>Adds a level's objects to roots; a level that has no scene adds none.</summary>
+		public static Action<string> build;
 
 		/// <summary>Clears all that the engine keeps between scenes, as at the application's start.</summary>
 		public static void Reset()
@@ -105,7 +105,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Loads a level: a new scene with its own render settings, its scripts awake.</summary>
-		public static bool Load(string level)
+		public static void Load(string level)
 		{
 			roots.Clear();
 			Application.loadedLevelName = level;
@@ -113,9 +113,8 @@ namespace UnityEngine
 			RenderSettings.skybox = null;
 			RenderSettings.fogDensity = 0;
 			RenderSettings.fogColor = RenderSettings.ambientLight = default(Color);
-			bool built = build(level);
+			build(level);
 			foreach (Component c in Scripts()) Awake(c);
-			return built;
 		}
 
 		/// <summary>One frame: the tap, if any, at screen pixel x, y from the top-left, seen by Input and GUI.</summary>
