@@ -101,6 +101,7 @@ public class mainSceneScript : MonoBehaviour
 		{
 			// In free ride timeToWin keeps its inspector value and the timer widgets are hidden.
 			playerResps[0] = GameObject.Find("respFreeride");
+			PlayerPrefs.SetInt(Application.loadedLevelName + "checkpoint", 0);
 			timeToWinText.gameObject.SetActive(false);
 			timerTexture.gameObject.SetActive(false);
 		}

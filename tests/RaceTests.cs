@@ -37,7 +37,8 @@ public class RaceTests
 		Assert.False(Main.buttonLeft.gameObject.activeSelf);
 		Assert.False(Main.currentVhicle.GetComponent<MobileCarController>().isButtons);
 
-		Race("isFreeRide 1", "carIndex 2");
+		Race("isFreeRide 1", "carIndex 2", "landscapecheckpoint 2");
+		Assert.Equal(0, PlayerPrefs.GetInt("landscapecheckpoint"));
 		Assert.Equal("carJeep3Prefab(Clone)", Main.currentVhicle.name);
 		Assert.Equal(new Vector3(-50, 0, 0), Main.currentVhicle.transform.position);
 		Assert.False(Main.timeToWinText.gameObject.activeSelf);
