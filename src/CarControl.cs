@@ -150,8 +150,8 @@ public class CarControl : MonoBehaviour
                     {  
                       // Damage is three times the impact speed, so a hit at 10 units/s costs 30
                       // HP; impacts at 2 units/s or less are ignored above.
-                      hitPoints -= (col.relativeVelocity.magnitude) * 3;
-                      GameObject go = Instantiate(sparks, point, transform.rotation) as GameObject;                    
+                      hitPoints -= col.relativeVelocity.magnitude * 3;
+                      Instantiate(sparks, point, transform.rotation);                    
                     }
              }
     }
