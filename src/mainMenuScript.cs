@@ -87,10 +87,9 @@ public class mainMenuScript : MonoBehaviour {
 
 	private void AutoResize(float screenWidth, float screenHeight)
 	{
-		Vector3 resizeVar;
 		// Per-axis scale from the design size to the real screen; z stays 1.
-		resizeVar = new Vector3( Screen.width / screenWidth, Screen.height / screenHeight, 1.0f );
-		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, resizeVar);
+		Vector3 ratios = new Vector3( Screen.width / screenWidth, Screen.height / screenHeight, 1.0f );
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, ratios);
 	}
 
 	
