@@ -1,4 +1,4 @@
-// Jobs 1 to 5: the menus, played through the host as a user taps them on an 800x480 screen.
+// The menus, played through the host as a user taps them on an 800x480 screen.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 6 to 15: the race scene, played through the host as a user plays it on an 800x480 screen.
+// The race scene, played through the host as a user plays it on an 800x480 screen.
 using System.Linq;
 using UnityEngine;
 using Xunit;
